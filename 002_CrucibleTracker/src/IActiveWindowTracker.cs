@@ -1,0 +1,15 @@
+using System;
+
+namespace CrucibleTracker
+{
+    public delegate void ActiveWindowChanged(string activeCharacter);
+
+    /// <summary>
+    /// Reports the title of the foreground window when it changes.
+    /// </summary>
+    public interface IActiveWindowTracker : IDisposable
+    {
+        string LastActiveWindowTitle { get; }
+        event ActiveWindowChanged ActiveWindowChanged;
+    }
+}

@@ -1,0 +1,12 @@
+namespace CrucibleTracker.ImageAnalysis
+{
+    /// <summary>
+    /// Supported screen resolutions.
+    /// </summary>
+    public enum Resolution
+    {
+        FullHd,
+        Wqhd,
+        Uwhd
+    }
+}
