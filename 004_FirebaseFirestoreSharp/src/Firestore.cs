@@ -31,7 +31,10 @@ namespace FirebaseFirestoreSharp
 
         public async Task<HttpResponseMessage> PostAsync(string relativePath, object body)
         {
-            var url = $"https://firestore.googleapis.com/v1/projects/{_options.ProjectId}/databases/{_options.DatabaseName}/documents/{relativePath}";
+            // FIRESTORE_EMULATOR_HOST (host:port) points the client at a local Firestore instead.
+            var emulatorHost = Environment.GetEnvironmentVariable("FIRESTORE_EMULATOR_HOST");
+            var baseUrl = string.IsNullOrEmpty(emulatorHost) ? "https://firestore.googleapis.com" : $"http://{emulatorHost}";
+            var url = $"{baseUrl}/v1/projects/{_options.ProjectId}/databases/{_options.DatabaseName}/documents/{relativePath}";
             var bodyToSend = JsonSerializer.Serialize(body, _jsonSerializerOptions);
             var content = new StringContent(bodyToSend, System.Text.Encoding.UTF8, "application/json");
 
