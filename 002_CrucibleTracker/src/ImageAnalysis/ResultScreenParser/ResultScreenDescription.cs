@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using CrucibleTracker.Model;
-using CrucibleTracker.SiteModels;
 
 namespace CrucibleTracker.ImageAnalysis.ResultScreenParser
 {

@@ -1,4 +1,3 @@
-using CrucibleTracker.SiteModels;
 using System;
 
 namespace CrucibleTracker.ImageAnalysis.ResultScreenParser

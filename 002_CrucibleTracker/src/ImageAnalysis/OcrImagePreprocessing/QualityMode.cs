@@ -1,0 +1,8 @@
+namespace CrucibleTracker.ImageAnalysis.OcrImagePreprocessing
+{
+    public enum QualityMode
+    {
+        Low,
+        Default
+    }
+}

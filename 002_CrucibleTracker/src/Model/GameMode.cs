@@ -1,0 +1,9 @@
+namespace CrucibleTracker.Model
+{
+    public enum GameMode
+    {
+        HarvesterCommand,
+        HeartOfTheHives,
+        AlphaHunter
+    }
+}

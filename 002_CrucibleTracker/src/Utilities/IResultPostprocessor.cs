@@ -1,0 +1,9 @@
+using CrucibleTracker.Model;
+
+namespace CrucibleTracker.Utilities
+{
+    public interface IResultPostprocessor
+    {
+        void Process(Result result);
+    }
+}
