@@ -46,7 +46,7 @@ namespace CrucibleTracker.ImageAnalysis.ResultScreenParser
         /// Layout of the eight-per-team table. Row tops are BlueTableTop plus i times 44, so blue
         /// rows start at 201, 245 and so on up to 509.
         /// </summary>
-        protected static readonly ResultScreenDescription HarvesterScreenDescription =
+        protected internal static readonly ResultScreenDescription HarvesterScreenDescription =
             new ResultScreenDescription(
                 new ResultScreenDescriptionParameter(Resolution.FullHd)
                 {
@@ -64,7 +64,7 @@ namespace CrucibleTracker.ImageAnalysis.ResultScreenParser
         /// <summary>
         /// Layout of the four-per-team table. The blue rows start at 377, 421, 465 and 509.
         /// </summary>
-        protected static readonly ResultScreenDescription HeartScreenDescription =
+        protected internal static readonly ResultScreenDescription HeartScreenDescription =
             new ResultScreenDescription(
                 new ResultScreenDescriptionParameter(Resolution.FullHd)
                 {

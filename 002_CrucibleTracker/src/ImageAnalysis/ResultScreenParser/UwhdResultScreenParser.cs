@@ -14,7 +14,7 @@ namespace CrucibleTracker.ImageAnalysis.ResultScreenParser
         public UwhdResultScreenParser(ITextOcr textOcr, INumberOcr numberOcr, INumberOcr scoreNumberOcr) : base(textOcr, numberOcr, scoreNumberOcr) {
             HeroComparator = new HeroComparator(Resolution.Uwhd);
         }
-        private static readonly ResultScreenDescription HeartScreenDescriptionUwhd =
+        internal static readonly ResultScreenDescription HeartScreenDescriptionUwhd =
             new ResultScreenDescription(
                 new ResultScreenDescriptionParameter(Resolution.Uwhd)
                 {
@@ -29,7 +29,7 @@ namespace CrucibleTracker.ImageAnalysis.ResultScreenParser
                     ScoresRedY = 644,
                 }
             );
-        private static readonly ResultScreenDescription HeartScreenDescriptionUwhdGerman =
+        internal static readonly ResultScreenDescription HeartScreenDescriptionUwhdGerman =
             new ResultScreenDescription(
                 new ResultScreenDescriptionParameter(Resolution.Uwhd)
                 {

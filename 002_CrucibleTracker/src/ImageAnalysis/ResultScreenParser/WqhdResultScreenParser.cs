@@ -17,7 +17,7 @@ namespace CrucibleTracker.ImageAnalysis.ResultScreenParser
             HeroComparator = new HeroComparator(Resolution.Wqhd);
         }
 
-        private static readonly ResultScreenDescription HarvesterScreenDescriptionWqhd =
+        internal static readonly ResultScreenDescription HarvesterScreenDescriptionWqhd =
             new ResultScreenDescription(
                 new ResultScreenDescriptionParameter(Resolution.Wqhd)
                 {
@@ -32,7 +32,7 @@ namespace CrucibleTracker.ImageAnalysis.ResultScreenParser
                     ScoresRedY = 957,
                 }
             );
-        private static readonly ResultScreenDescription HeartScreenDescriptionWqhdGerman =
+        internal static readonly ResultScreenDescription HeartScreenDescriptionWqhdGerman =
             new ResultScreenDescription(
                 new ResultScreenDescriptionParameter(Resolution.Wqhd)
                 {
@@ -47,7 +47,7 @@ namespace CrucibleTracker.ImageAnalysis.ResultScreenParser
                     ScoresRedY = 839
                 }
             );
-        private static readonly ResultScreenDescription HeartScreenDescriptionWqhd =
+        internal static readonly ResultScreenDescription HeartScreenDescriptionWqhd =
             new ResultScreenDescription(
                 new ResultScreenDescriptionParameter(Resolution.Wqhd)
                 {
