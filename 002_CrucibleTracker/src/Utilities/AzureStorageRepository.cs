@@ -11,6 +11,11 @@ namespace CrucibleTracker.Utilities
 {
     public class AzureStorageRepository
     {
+        /// <summary>
+        /// AZURE_STORAGE_CONNECTION_STRING points the uploads at a storage account, e.g. Azurite.
+        /// </summary>
+        private static string ConnectionString => Environment.GetEnvironmentVariable("AZURE_STORAGE_CONNECTION_STRING") ?? "<azure-storage-connection-string>";
+
         public async Task<string> UploadAndGetUrl(string imageFilePath)
         {
             // A fresh GUID per upload means two screenshots never overwrite each other's blob, and
@@ -21,7 +26,7 @@ namespace CrucibleTracker.Utilities
             {
                 Serilog.Log.Logger.Debug($"Uploading {imageFilePath} to blob {blobName}");
                 await using FileStream imageFileStream = new FileStream(imageFilePath, FileMode.Open);
-                var blobClientOptions = new BlobClient("<azure-storage-connection-string>", container, blobName);
+                var blobClientOptions = new BlobClient(ConnectionString, container, blobName);
                 await blobClientOptions.UploadAsync(imageFileStream, new BlobHttpHeaders { ContentType = "image/png" });
             }
             catch (Exception e)
@@ -62,7 +67,7 @@ namespace CrucibleTracker.Utilities
                 // One blob per user id, so a later upload replaces that user's previous archive.
                 var blobName = $"logs-{userId}.zip";
                 await using FileStream stream = new FileStream(zipPath, FileMode.Open);
-                var blobClientOptions = new BlobClient("<azure-storage-connection-string>", "logs", blobName);
+                var blobClientOptions = new BlobClient(ConnectionString, "logs", blobName);
                 await blobClientOptions.UploadAsync(stream, new BlobHttpHeaders { ContentType = "application/zip" });
                 Serilog.Log.Information($"Successfully uploaded logs to blob {blobName}");
             }
