@@ -13,7 +13,7 @@ using Firebase.Auth;
 using Firebase.Auth.Providers;
 using Firebase.Auth.Repository;
 using Firebase.Auth.UI;
-using Hardcodet.Wpf.TaskbarNotification;
+using H.NotifyIcon;
 using Serilog;
 using Serilog.Events;
 using WpfFix = CrucibleTracker.Utilities.WpfFix;
@@ -163,6 +163,8 @@ namespace CrucibleTracker
 
 
             _notifyIcon = (TaskbarIcon) FindResource("NotifyIcon");
+            // H.NotifyIcon creates an icon kept in resources only when asked to
+            _notifyIcon.ForceCreate(false);
 
             _activeWindowTracker.ActiveWindowChanged += ActiveWindowTitleChanged;
             ActiveWindowTitleChanged(_activeWindowTracker.LastActiveWindowTitle);
@@ -241,9 +243,7 @@ namespace CrucibleTracker
             {
                 Log.Logger.Information("Crucible started and logged in");
 
-                Current.Dispatcher.InvokeAsync(delegate
-                {
-                });
+                SetIsActive(true);
             }
             else
             {
@@ -251,9 +251,7 @@ namespace CrucibleTracker
 
                 BackgroundWorker?.Stop();
 
-                Current.Dispatcher.InvokeAsync(delegate
-                {
-                });
+                SetIsActive(false);
             }
         }
 

@@ -156,8 +156,9 @@ namespace CrucibleTracker
             {
                 Log.Logger.Error(e, "couldn't save screenshot");
             }
-            // Only HarvesterCommandResult counts as Solo; every other result screen is Team.
-            var gameMode = (screenType == ScreenType.HarvesterCommandResult) ? GameMode.Solo : GameMode.Team;
+            // The parsers pick their table by game mode: eight a team for Harvester Command, four
+            // for every other result screen.
+            var gameMode = (screenType == ScreenType.HarvesterCommandResult) ? GameMode.HarvesterCommand : GameMode.HeartOfTheHives;
             if (resultScreenParser.TryParse(frame, gameMode, out var result))
             {
                 int checksum = Checksum(frame.ToRgbArray());
