@@ -14,7 +14,6 @@ namespace CrucibleTracker.Tests
     {
         public static readonly Color Background = Color.FromArgb(20, 22, 30);
         private static readonly Color Light = Color.FromArgb(235, 235, 235);
-        private static readonly Color ReporterBorder = Color.FromArgb(246, 171, 30);
 
         /// <param name="numbersLayout">where the numbers stand at 1920x1080, for a frame whose numbers are read scaled down to it</param>
         public static Bitmap Draw(Size size, Resolution resolution, ResultScreenDescription layout, int teamColorX, Result result, ResultScreenDescription numbersLayout = null)
@@ -52,7 +51,7 @@ namespace CrucibleTracker.Tests
                     }
                     if (player.IsReporter)
                     {
-                        using var border = new SolidBrush(ReporterBorder);
+                        using var border = new SolidBrush(FhdResultScreenParser.OwnPlayerBorderColor);
                         graphics.FillRectangle(border, layout.OwnPlayerBorderColumnX - 4, line + 1, 5, layout.TableLineHeight - 2);
                     }
                 }

@@ -11,11 +11,6 @@ namespace CrucibleTracker.ImageAnalysis
     /// </summary>
     public class ResultScreenDetector : IScreenDetector
     {
-        /// <summary>
-        /// The border colour the parsers look for on the reporter's row.
-        /// </summary>
-        private static readonly Color ReporterBorderColor = Color.FromArgb(246, 171, 30);
-
         private static readonly ColorDiffer ColorDiffer = new ColorDiffer();
 
         private readonly ResultScreenDescription _harvesterScreenDescription;
@@ -53,7 +48,7 @@ namespace CrucibleTracker.ImageAnalysis
             }
 
             return resultScreenDescription.LineStartsTeamBlue.Any(line =>
-                ColorDiffer.AreSimilar(ReporterBorderColor, image.GetPixel(resultScreenDescription.OwnPlayerBorderColumnX, line + rowMiddle)));
+                ColorDiffer.AreSimilar(FhdResultScreenParser.OwnPlayerBorderColor, image.GetPixel(resultScreenDescription.OwnPlayerBorderColumnX, line + rowMiddle)));
         }
     }
 }

@@ -30,7 +30,7 @@ namespace CrucibleTracker.ImageAnalysis.ResultScreenParser
         /// </summary>
         public static readonly System.Drawing.Color BlueColor = System.Drawing.Color.FromArgb(25,179,255);
 
-        private static readonly Color OwnPlayerBorderColor = Color.FromArgb(246, 171, 30);
+        internal static readonly Color OwnPlayerBorderColor = Color.FromArgb(246, 171, 30);
         private readonly ColorDiffer _colorDiffer = new ColorDiffer();
 
         public FhdResultScreenParser(ITextOcr textOcr, INumberOcr numberOcr, INumberOcr scoreNumberOcr)
