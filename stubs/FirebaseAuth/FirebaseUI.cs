@@ -42,13 +42,10 @@ namespace Firebase.Auth.UI
     {
         private FirebaseUI(FirebaseUIConfig config)
         {
-            Config = config;
             Client = new FirebaseAuthClient(config.UserRepository);
         }
 
         public static FirebaseUI Instance { get; private set; }
-
-        public FirebaseUIConfig Config { get; }
 
         public FirebaseAuthClient Client { get; }
 

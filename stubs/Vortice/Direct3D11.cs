@@ -9,8 +9,7 @@ namespace Vortice.Direct3D
 {
     public enum DriverType
     {
-        Unknown = 0,
-        Hardware = 1
+        Unknown = 0
     }
 
     public enum FeatureLevel
