@@ -50,7 +50,7 @@ namespace CrucibleTracker.Tests
         {
             var reader = new NaiveNumberOcr(new BlackAndWhitePreprocessor());
 
-            Assert.Equal(987543210, reader.ReadInteger(Glyphs.DrawNumber("987543210")));
+            Assert.Equal(1234567890, reader.ReadInteger(Glyphs.DrawNumber("1234567890")));
             Assert.Equal(-1, reader.ReadInteger(WithBlock(Glyphs.DrawNumber("12", margin: 12), 10)));
         }
 
