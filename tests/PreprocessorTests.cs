@@ -56,11 +56,11 @@ namespace CrucibleTracker.Tests
         }
 
         [Fact]
-        public void CharPositionsHaveExclusiveEndsAndSkipAGlyphAtTheRightEdge()
+        public void CharPositionsHaveExclusiveEndsAndKeepAGlyphAtTheRightEdge()
         {
             var positions = new CharPosSeparationDetector().GetCharPositions(Glyphs(), true, out var yStart);
 
-            Assert.Equal(new[] { (2, 5), (7, 9) }, positions.ConvertAll(p => (p.xStart, p.xEnd)));
+            Assert.Equal(new[] { (2, 5), (7, 9), (11, 12) }, positions.ConvertAll(p => (p.xStart, p.xEnd)));
             Assert.Equal(1, yStart);
         }
 
@@ -82,14 +82,15 @@ namespace CrucibleTracker.Tests
         public void SeparationAndVerticalRelayouts()
         {
             var separated = new IncreasedHorizontalSeparationPreprocessor(3).Processed(Glyphs());
-            // glyphs of 3 and 2 columns with a gap of 3 before, between and after them
-            Assert.Equal(3 + 3 + 3 + 2 + 3, separated.Width);
+            // glyphs of 3, 2 and 1 columns with a gap of 3 before, between and after them
+            Assert.Equal(3 + 3 + 3 + 2 + 3 + 1 + 3, separated.Width);
+            Assert.Equal(Color.White.ToArgb(), separated.GetPixel(14, 3).ToArgb());
             Assert.Equal(Color.White.ToArgb(), separated.GetPixel(3, 3).ToArgb());
             Assert.Equal(Color.White.ToArgb(), separated.GetPixel(9, 1).ToArgb());
 
             var vertical = new ToVerticalImagePreprocessor().Processed(Glyphs());
             Assert.Equal(3 + 8, vertical.Width);
-            Assert.Equal(2 * 6 + 5, vertical.Height);
+            Assert.Equal(3 * 6 + 5, vertical.Height);
             Assert.Equal(Color.White.ToArgb(), vertical.GetPixel(4, 3).ToArgb());
             Assert.Equal(Color.White.ToArgb(), vertical.GetPixel(4, 6 + 1).ToArgb());
         }

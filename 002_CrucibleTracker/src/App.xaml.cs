@@ -39,7 +39,7 @@ namespace CrucibleTracker
         private readonly AutostartManager _autostartManager = new AutostartManager();
         private readonly ProcessTracker _processTracker = new ProcessTracker("Crucible");
         public readonly BackgroundWorker BackgroundWorker;
-        public readonly SquirrelUpdater SquirrelUpdater = new SquirrelUpdater("http://crucibletracker.example/updates");
+        public readonly SquirrelUpdater SquirrelUpdater = new SquirrelUpdater("https://crucibletracker.example/updates");
         
         private volatile bool _hasProcess;
         private volatile bool _isLoggedIn;

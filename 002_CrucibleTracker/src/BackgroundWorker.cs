@@ -45,11 +45,11 @@ namespace CrucibleTracker
 
         public void Dispose()
         {
-            Stop();
-            // Stop runs first, so no capture timer is left running after the log events are
-            // detached.
+            // The log events are detached first, so no match end can start a capture timer after
+            // Stop.
             _crucibleLogFileTracker.GameStateChanged -= CrucibleLogFileTrackerOnGameStateChanged;
             _crucibleLogFileTracker.GameEnded -= CrucibleLogFileTrackerOnGameEnded;
+            Stop();
             _crucibleLogFileTracker?.Dispose();
         }
 

@@ -30,9 +30,14 @@ namespace Tesseract
     }
 
     /// <summary>An image ready for recognition, kept as PNG.</summary>
-    public class Pix
+    public class Pix : IDisposable
     {
         internal byte[] Png;
+
+        public void Dispose()
+        {
+            Png = null;
+        }
     }
 
     public static class PixConverter

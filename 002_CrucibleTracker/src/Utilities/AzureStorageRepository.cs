@@ -63,10 +63,12 @@ namespace CrucibleTracker.Utilities
                 var zipPath = Path.GetFullPath($"temp-{Guid.NewGuid()}.zip", Path.GetTempPath());
                 // True puts the temp folder itself at the root of the zip, not just its files.
                 ZipFile.CreateFromDirectory(logCopyDirectory, zipPath, CompressionLevel.Optimal, true);
+                Directory.Delete(logCopyDirectory, true);
 
                 // One blob per user id, so a later upload replaces that user's previous archive.
                 var blobName = $"logs-{userId}.zip";
-                await using FileStream stream = new FileStream(zipPath, FileMode.Open);
+                // The zip is deleted once the upload closes it.
+                await using FileStream stream = new FileStream(zipPath, FileMode.Open, FileAccess.Read, FileShare.None, 4096, FileOptions.DeleteOnClose);
                 var blobClientOptions = new BlobClient(ConnectionString, "logs", blobName);
                 await blobClientOptions.UploadAsync(stream, new BlobHttpHeaders { ContentType = "application/zip" });
                 Serilog.Log.Information($"Successfully uploaded logs to blob {blobName}");

@@ -149,9 +149,9 @@ namespace CrucibleTracker.Utilities {
             stream.Seek(lastReadPosition, SeekOrigin.Begin);
 
             using var sr = new StreamReader(stream);
-            var lines = sr.ReadAllLines();
-            // The next event resumes from the file length at this moment.
-            _lastReadPositionByFilename[filename] = stream.Length;
+            var lines = sr.ReadAllLines().ToList();
+            // The next event resumes where this read ended.
+            _lastReadPositionByFilename[filename] = stream.Position;
             ParseLogLines(lines);
         }
 
@@ -198,7 +198,7 @@ namespace CrucibleTracker.Utilities {
                     var time = GetDateTime(line);
                     GameStateChanged?.Invoke(_gameState, time);
                     Reset();
-                    return;
+                    continue;
                 } else if(line.Contains("Match Phase is GamePlay and client state is Dead")) {
                     Serilog.Log.Logger.Debug("Player died");
                     _deathCount++;
@@ -212,7 +212,7 @@ namespace CrucibleTracker.Utilities {
                     EmitGameEndedEvent(_endTime, isWin);
                     // State is cleared even when no GameEnded event was raised.
                     Reset();
-                    return;
+                    continue;
                 }
             }
         }

@@ -170,7 +170,10 @@ namespace CrucibleTracker.Utilities {
 
         static async Task<(int, string)> InvokeProcessAsync(ProcessStartInfo psi, CancellationToken ct)
         {
-            var pi = Process.Start(psi);
+            using var pi = Process.Start(psi);
+            // Both streams are read while the process runs, so a full pipe cannot block it.
+            var outputTask = pi.StandardOutput.ReadToEndAsync();
+            var errorTask = pi.StandardError.ReadToEndAsync();
             // Polls every two seconds so cancellation is seen; on cancel the process is killed and
             // OperationCanceledException is thrown.
             await Task.Run(() => {
@@ -187,11 +190,11 @@ namespace CrucibleTracker.Utilities {
                 }
             });
 
-            var output = await pi.StandardOutput.ReadToEndAsync();
+            var output = await outputTask;
             // Stderr is appended only when stdout is blank or the exit code is non-zero.
             if (string.IsNullOrWhiteSpace(output) || pi.ExitCode != 0)
             {
-                var err = await pi.StandardError.ReadToEndAsync();
+                var err = await errorTask;
                 output = output + "\n" + err;
 
                 if (string.IsNullOrWhiteSpace(output))

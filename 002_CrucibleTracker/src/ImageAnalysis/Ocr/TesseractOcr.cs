@@ -32,7 +32,8 @@ namespace CrucibleTracker.ImageAnalysis.Ocr
         public string ReadText(Bitmap image)
         {
             using (var enhancedImage = this._preprocessorText.Processed(image))
-            using (var obj = _engine.Process(enhancedImage.ToPix()))
+            using (var pix = enhancedImage.ToPix())
+            using (var obj = _engine.Process(pix))
             {
                 string text = obj.GetText();
 
@@ -44,7 +45,8 @@ namespace CrucibleTracker.ImageAnalysis.Ocr
         public int ReadInteger(Bitmap image)
         {
             using (var enhancedImage = this._preprocessorNumber.Processed(image))
-            using (var obj = _engine.Process(enhancedImage.ToPix()))
+            using (var pix = enhancedImage.ToPix())
+            using (var obj = _engine.Process(pix))
             {
                 string text = obj.GetText();
 

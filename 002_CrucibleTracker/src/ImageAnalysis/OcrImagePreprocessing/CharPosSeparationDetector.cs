@@ -55,7 +55,13 @@ namespace CrucibleTracker.ImageAnalysis.OcrImagePreprocessing
                 }
             }
 
-            // A glyph that touches the right edge is never closed and so is not returned.
+            // A glyph that touches the right edge ends at the image width.
+            if (!isNew)
+            {
+                curCharPos.xEnd = nameImage.Width;
+                result.Add(curCharPos);
+            }
+
             return result;
         }
     }
