@@ -1622,10 +1622,11 @@ namespace Firebase.Auth.UI.Resources
             var formatted = this.ResourceManager.GetString(pluralKey, resourceCulture);
             if (!string.IsNullOrWhiteSpace(formatted))
             {
-                return string.Format(formatted, count);
+                // The texts mark the count positionally, as %1$d.
+                return string.Format(formatted.Replace("%1$d", "{0}"), count);
             }
             
-            return "fui_error_weak_password";
+            return string.Format(FuiErrorWeakPasswordOther.Replace("%1$d", "{0}"), count);
         }
     }
 }
