@@ -1,9 +1,12 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
+using System.Net.Http;
 using System.Text.Json;
 using System.Text.Json.Serialization;
+using System.Threading;
 using System.Threading.Tasks;
 using FirebaseFirestoreSharp;
 using Xunit;
@@ -28,6 +31,33 @@ namespace CrucibleTracker.Tests
             public List<int> Values { get; set; }
             public Inner Inner { get; set; }
             public string Missing { get; set; }
+        }
+
+        public class MoreFields
+        {
+            public int? Score { get; set; }
+            public Dictionary<string, int> Counts { get; set; }
+            public DateTime At { get; set; }
+        }
+
+        /// <summary>Runs what is posted to it on one thread, one at a time, as a UI thread does.</summary>
+        private class OneThreadContext : SynchronizationContext
+        {
+            private readonly BlockingCollection<(SendOrPostCallback, object)> _queue = new BlockingCollection<(SendOrPostCallback, object)>();
+
+            public OneThreadContext()
+            {
+                new Thread(() =>
+                {
+                    SetSynchronizationContext(this);
+                    foreach (var (callback, state) in _queue.GetConsumingEnumerable())
+                    {
+                        callback(state);
+                    }
+                }) { IsBackground = true }.Start();
+            }
+
+            public override void Post(SendOrPostCallback d, object state) => _queue.Add((d, state));
         }
 
         public class FloatDocument
@@ -68,6 +98,24 @@ namespace CrucibleTracker.Tests
             Assert.Equal("{\"fields\":{\"n\":{\"stringValue\":\"a\"},\"Count\":{\"integerValue\":1},\"Mode\":{\"integerValue\":1},"
                 + "\"Values\":{\"arrayValue\":{\"values\":[{\"integerValue\":4},{\"integerValue\":5}]}},"
                 + "\"Inner\":{\"mapValue\":{\"fields\":{\"Name\":{\"stringValue\":\"b\"}}}},\"Missing\":{\"nullValue\":null}}}", json);
+
+            Assert.Equal("{\"fields\":{\"Score\":{\"integerValue\":7},\"Counts\":{\"mapValue\":{\"fields\":{\"a\":{\"integerValue\":2}}}},"
+                + "\"At\":{\"timestampValue\":\"2026-12-14T06:30:00Z\"}}}",
+                Serialize(new MoreFields { Score = 7, Counts = new Dictionary<string, int> { ["a"] = 2 }, At = new DateTime(2026, 12, 14, 6, 30, 0, DateTimeKind.Utc) }));
+        }
+
+        [Fact]
+        public async Task ResolverThatResumesOnTheCallersThreadDoesNotBlockIt()
+        {
+            var firestore = new Firestore(new FirestoreOptions("project-1"), () => Task.FromResult("token-1"));
+            var created = new TaskCompletionSource<Task<HttpResponseMessage>>();
+
+            new OneThreadContext().Post(_ => created.SetResult(firestore.Collection("users")
+                .Document(async () => { await Task.Yield(); return "u2"; }).Collection("results")
+                .CreateDocumentAsync(new Inner { Name = "x" })), null);
+
+            Assert.True(created.Task.Wait(TimeSpan.FromSeconds(30)), "the caller's thread is blocked");
+            Assert.Equal(HttpStatusCode.OK, (await await created.Task).StatusCode);
         }
 
         [Fact]

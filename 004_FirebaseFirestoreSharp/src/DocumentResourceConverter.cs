@@ -51,8 +51,8 @@ namespace FirebaseFirestoreSharp
 
                 writer.WritePropertyName(propertyName);
                 // The declared property type picks the encoding, not the runtime type of the
-                // value.
-                WriteField(writer, prop.PropertyType, propertyValue);
+                // value; a nullable type is encoded as the type it wraps.
+                WriteField(writer, Nullable.GetUnderlyingType(prop.PropertyType) ?? prop.PropertyType, propertyValue);
             }
             writer.WriteEndObject();
             writer.WriteEndObject();
@@ -93,6 +93,26 @@ namespace FirebaseFirestoreSharp
             else if (type == typeof(bool))
             {
                 writer.WriteBoolean("booleanValue", (bool)value);
+                writer.WriteEndObject();
+            }
+            else if (type == typeof(DateTime))
+            {
+                writer.WriteString("timestampValue", ((DateTime)value).ToUniversalTime());
+                writer.WriteEndObject();
+            }
+            else if (value is IDictionary dictionary)
+            {
+                // A dictionary becomes a map with one field per key.
+                writer.WriteStartObject("mapValue");
+                writer.WriteStartObject("fields");
+                foreach (DictionaryEntry entry in dictionary)
+                {
+                    writer.WritePropertyName(entry.Key.ToString());
+                    WriteField(writer, entry.Value?.GetType(), entry.Value);
+                }
+                writer.WriteEndObject();
+                writer.WriteEndObject();
+
                 writer.WriteEndObject();
             }
             else if (typeof(IEnumerable).IsAssignableFrom(type))

@@ -58,8 +58,8 @@ namespace FirebaseFirestoreSharp
 
         public async Task<HttpResponseMessage> CreateDocumentAsync(object ojb)
         {
-            // Segments are resolved in the order added, such as "users/42/orders".
-            var path = string.Join("/", _paths.Select(entry => entry.GetPathAsync().Result));
+            // Segments are joined in the order added, such as "users/42/orders".
+            var path = string.Join("/", await Task.WhenAll(_paths.Select(entry => entry.GetPathAsync())));
 
             var policy = Policy
                 .Handle<Exception>()
