@@ -19,7 +19,9 @@ namespace CrucibleTracker.Tests
             }
             Environment.SetEnvironmentVariable("DESKTOP_IMAGE", imagePath);
 
-            Assert.InRange(new DesktopDuplicator().CaptureDesktop(), 0, 60000);
+            var duplicator = new DesktopDuplicator();
+            Assert.InRange(duplicator.CaptureDesktop(), 0, 60000);
+            Assert.InRange(duplicator.CaptureDesktop(), 0, 60000);
         }
     }
 }

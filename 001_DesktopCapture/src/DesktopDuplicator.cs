@@ -28,7 +28,8 @@ namespace DesktopCapture
         public long CaptureDesktop()
         {
             DXGI.CreateDXGIFactory2<IDXGIFactory2>(false, out var dxgiFactory2);
-            IDXGIAdapter1 adapter = dxgiFactory2.Adapters1.First();
+            using IDXGIAdapter1 adapter = dxgiFactory2.Adapters1.First();
+            dxgiFactory2.Dispose();
 
             D3D11.D3D11CreateDevice(
                 adapter,
@@ -38,8 +39,9 @@ namespace DesktopCapture
                 out _device,
                 out deviceContext);
 
-            IDXGIOutput output = adapter.Outputs.First();
-            _desktopDuplication = output.QueryInterface<IDXGIOutput1>().DuplicateOutput(_device);
+            using IDXGIOutput output = adapter.Outputs.First();
+            using var output1 = output.QueryInterface<IDXGIOutput1>();
+            _desktopDuplication = output1.DuplicateOutput(_device);
             _outputDescription = output.Description;
             // Output size in pixels comes from the desktop rectangle, e.g. right 1920 minus left 0
             // gives 1920.
@@ -86,6 +88,13 @@ namespace DesktopCapture
                 
             }
             sw.Stop();
+            // Released after timing, so a later call, or another capture in this process, can
+            // duplicate the output again with a new device and texture.
+            _desktopDuplication.Dispose();
+            desktopImageTexture.Dispose();
+            desktopImageTexture = null;
+            deviceContext.Dispose();
+            _device.Dispose();
             return sw.ElapsedMilliseconds;
         }
         private void ReleaseFrame()
@@ -99,7 +108,7 @@ namespace DesktopCapture
             // Map only works on the staging texture with CPU read access, which RetrieveFrame has
             // just filled.
             MappedSubresource map = _device.ImmediateContext.Map(desktopImageTexture, 0, MapMode.Read);
-            var bitmap = new Bitmap(_width, _height, PixelFormat.Format32bppRgb);
+            using var bitmap = new Bitmap(_width, _height, PixelFormat.Format32bppRgb);
             var boundsRect = new Rectangle(0, 0, _width, _height);
 
             // copy bitmap

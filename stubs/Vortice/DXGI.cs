@@ -46,8 +46,16 @@ namespace Vortice.DXGI
 
     public class IDXGIOutput1 : IDXGIOutput
     {
+        private const uint E_INVALIDARG = 0x80070057;
+
+        /// <summary>A process may hold one duplication of the output at a time.</summary>
         public IDXGIOutputDuplication DuplicateOutput(ID3D11Device device)
         {
+            if (IDXGIOutputDuplication.IsHeld)
+            {
+                throw new SharpGenException(E_INVALIDARG, "this output is already duplicated");
+            }
+            IDXGIOutputDuplication.IsHeld = true;
             return new IDXGIOutputDuplication { Native = Native };
         }
     }
@@ -89,6 +97,7 @@ namespace Vortice.DXGI
     {
         private const uint DXGI_ERROR_INVALID_CALL = 0x887A0001;
         private bool _isFrameAcquired;
+        internal static bool IsHeld;
 
         /// <summary>The desktop always has a new frame; one frame may be held at a time.</summary>
         public void AcquireNextFrame(int timeoutInMilliseconds, out OutduplFrameInfo frameInfo, out IDXGIResource desktopResource)
@@ -105,6 +114,11 @@ namespace Vortice.DXGI
         public void ReleaseFrame()
         {
             _isFrameAcquired = false;
+        }
+
+        public override void Dispose()
+        {
+            IsHeld = false;
         }
     }
 }
