@@ -84,9 +84,9 @@ namespace CrucibleTracker.Tests
             var separated = new IncreasedHorizontalSeparationPreprocessor(3).Processed(Glyphs());
             // glyphs of 3, 2 and 1 columns with a gap of 3 before, between and after them
             Assert.Equal(3 + 3 + 3 + 2 + 3 + 1 + 3, separated.Width);
-            Assert.Equal(Color.White.ToArgb(), separated.GetPixel(14, 3).ToArgb());
             Assert.Equal(Color.White.ToArgb(), separated.GetPixel(3, 3).ToArgb());
             Assert.Equal(Color.White.ToArgb(), separated.GetPixel(9, 1).ToArgb());
+            Assert.Equal(Color.White.ToArgb(), separated.GetPixel(14, 3).ToArgb());
 
             var vertical = new ToVerticalImagePreprocessor().Processed(Glyphs());
             Assert.Equal(3 + 8, vertical.Width);
