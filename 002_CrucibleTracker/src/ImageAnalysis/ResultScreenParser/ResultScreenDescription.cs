@@ -31,11 +31,7 @@ namespace CrucibleTracker.ImageAnalysis.ResultScreenParser
         public IList<int> LineStartsTeamBlue { get; }
         public IList<int> LineStartsTeamRed { get; }
         public int HeroOffsetY => _parameters.HeroOffsetY;
-        /// <summary>
-        /// The name of this property differs from its source, OwnBlayerBorderColumnStart. Both
-        /// refer to the same X column.
-        /// </summary>
-        public int OwnPlayerBorderColumnX => _parameters.OwnBlayerBorderColumnStart;
+        public int OwnPlayerBorderColumnX => _parameters.OwnPlayerBorderColumnX;
         public int TableLineHeight => _parameters.LineHeight;
 
         /// <summary>

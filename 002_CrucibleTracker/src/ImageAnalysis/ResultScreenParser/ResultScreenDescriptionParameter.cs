@@ -22,7 +22,7 @@ namespace CrucibleTracker.ImageAnalysis.ResultScreenParser
                     NameColumnLeftX = 634;
                     NameWidth = 380;
                     NumbersWidth = 72;
-                    OwnBlayerBorderColumnStart = 503;
+                    OwnPlayerBorderColumnX = 503;
                     HeroOffsetY = 0;
                     ScoreWidth = 103;
                     ScoreHeight = 58;
@@ -35,7 +35,7 @@ namespace CrucibleTracker.ImageAnalysis.ResultScreenParser
                     NameColumnLeftX = 764;
                     NameWidth = 380;
                     NumbersWidth = 72;
-                    OwnBlayerBorderColumnStart = 609;
+                    OwnPlayerBorderColumnX = 609;
                     HeroOffsetY = 0;
                     ScoreWidth = 113;
                     ScoreHeight = 68;
@@ -48,7 +48,7 @@ namespace CrucibleTracker.ImageAnalysis.ResultScreenParser
                     NameColumnLeftX = 847;
                     NameWidth = 390;
                     NumbersWidth = 90;
-                    OwnBlayerBorderColumnStart = 671;
+                    OwnPlayerBorderColumnX = 671;
                     // Only this resolution needs a vertical offset for the hero icon.
                     HeroOffsetY = 2;
                     ScoreWidth = 136;
@@ -73,7 +73,7 @@ namespace CrucibleTracker.ImageAnalysis.ResultScreenParser
         public int KillsColumnLeftX { get; set; }
         public int DamageColumnLeftX { get; set; }
         public int TextLineHeight { get; }
-        public int OwnBlayerBorderColumnStart { get; }
+        public int OwnPlayerBorderColumnX { get; }
         public int LineHeight { get; }
         public int OffsetYText { get; }
         public int ScoresXStart { get; set; }
