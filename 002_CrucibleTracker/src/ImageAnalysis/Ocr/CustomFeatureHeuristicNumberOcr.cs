@@ -57,18 +57,18 @@ namespace CrucibleTracker.ImageAnalysis.Ocr
                         if (rgbImage.GetPixel(x, lineStart + _lineHeight - thickness) == Black)
                         {
                             // bottom border
-                            var vertialLineIsTransparent = true;
+                            var verticalLineIsTransparent = true;
                             // Ink anywhere between the upper rows and the lower band means the
                             // column is not a lone stem.
                             for (var y = lineStart + thickness + 1; y < lineStart + _lineHeight - 6; y++)
                             {
                                 if (rgbImage.GetPixel(x, y) != Black)
                                 {
-                                    vertialLineIsTransparent = false;
+                                    verticalLineIsTransparent = false;
                                 }
                             }
 
-                            if (vertialLineIsTransparent)
+                            if (verticalLineIsTransparent)
                             {
                                 var crossbarY = lineStart + 18;
                                 // For a stem, a crossbar at row 18 on both sides means 4;
@@ -217,15 +217,15 @@ namespace CrucibleTracker.ImageAnalysis.Ocr
             // means 7.
             if (!contentVisible)
             {
-                var m = 0;
+                var bottomRowInkCount = 0;
                 for (var x = curPosition.xStart; x < curPosition.xEnd; x++)
                 {
                     if (rgbImage.GetPixel(x, lineStart + _lineHeight - 1) == Black)
                     {
-                        m++;
+                        bottomRowInkCount++;
                     }
                 }
-                if(m < 5) {
+                if(bottomRowInkCount < 5) {
                     return 7;
                 }
             }

@@ -248,9 +248,9 @@ namespace CrucibleTracker.ImageAnalysis.Ocr
                 //find if top left corner is black or not
                 //if incomplete 6 --> top-left pixel will be black
                 //if 5 (which resembles 6) --> top-left pixel will be white
-                for (int ss = yStart + 4; ss < yStart + 19; ss++)
+                for (int y = yStart + 4; y < yStart + 19; y++)
                 {
-                    int curColor = image.GetPixel(curPosition.xStart, ss);
+                    int curColor = image.GetPixel(curPosition.xStart, y);
                     if (curColor == white)
                     {
                         return 5;

@@ -33,9 +33,9 @@ namespace CrucibleTracker.ImageAnalysis.Ocr
         {
             using (var enhancedImage = this._preprocessorText.Processed(image))
             using (var pix = enhancedImage.ToPix())
-            using (var obj = _engine.Process(pix))
+            using (var page = _engine.Process(pix))
             {
-                string text = obj.GetText();
+                string text = page.GetText();
 
                 // Line breaks are removed so a multi-line recognition result becomes one string.
                 return text.Replace("\n", "").Trim();
@@ -46,9 +46,9 @@ namespace CrucibleTracker.ImageAnalysis.Ocr
         {
             using (var enhancedImage = this._preprocessorNumber.Processed(image))
             using (var pix = enhancedImage.ToPix())
-            using (var obj = _engine.Process(pix))
+            using (var page = _engine.Process(pix))
             {
-                string text = obj.GetText();
+                string text = page.GetText();
 
                 // -1 marks a failed parse, so a real -1 cannot be told apart from a failure.
                 int number = int.TryParse(text.Replace("\n", "").Trim(), out int parsedResult) ? parsedResult : -1;

@@ -13,26 +13,25 @@ namespace CrucibleTracker.ImageAnalysis.OcrImagePreprocessing
         {
             for (int x = 0; x < input.Width; x++)
             {
-                var isNine = false;
-                // isNine is set true when a column fails the test, so it is false only when all
-                // seven columns passed.
+                // Set when one of the seven columns fails the test.
+                var isNotNine = false;
                 for (int xx = 0; xx < 7; xx++)
                 {
                     if (x + xx >= input.Width)
                     {
-                        isNine = true;
+                        isNotNine = true;
                         break;
                     }
 
                     if (!IsNineInternalColumn(input, x + xx))
                     {
-                        isNine = true;
+                        isNotNine = true;
                         break;
                     }
                 }
 
                 // A match needs 4 columns to its left, because pixels are written from x - 4.
-                if (!isNine && x - 4 >= 0)
+                if (!isNotNine && x - 4 >= 0)
                 {
                     for (int xx = Math.Max(0, x - 4); xx < Math.Min(x + 7, input.Width); xx++)
                     {

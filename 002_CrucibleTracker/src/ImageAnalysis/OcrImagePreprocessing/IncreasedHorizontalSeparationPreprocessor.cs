@@ -25,11 +25,11 @@ namespace CrucibleTracker.ImageAnalysis.OcrImagePreprocessing
             int index = _separationPixelCount;
             foreach (var position in positions)
             {
-                for (int xStart = position.xStart; xStart < position.xEnd; xStart++)
+                for (int x = position.xStart; x < position.xEnd; x++)
                 {
-                    for (int yStart2 = 0; yStart2 < nameImage.Height; yStart2++)
+                    for (int y = 0; y < nameImage.Height; y++)
                     {
-                        biggerBitmap.SetPixel(index + xStart - position.xStart, yStart2, nameImage.GetPixel(xStart, yStart2));
+                        biggerBitmap.SetPixel(index + x - position.xStart, y, nameImage.GetPixel(x, y));
                     }
                 }
 
