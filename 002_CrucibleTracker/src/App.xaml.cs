@@ -197,10 +197,10 @@ namespace CrucibleTracker
             }).ConfigureAwait(false);
         }
 
-        private static bool IsSupportedResolution(Vortice.DXGI.IDXGIOutput o)
+        private static bool IsSupportedResolution(Vortice.DXGI.IDXGIOutput output)
         {
-            var displayWidth = o.Description.DesktopCoordinates.Width();
-            var displayHeight = o.Description.DesktopCoordinates.Height();
+            var displayWidth = output.Description.DesktopCoordinates.Width();
+            var displayHeight = output.Description.DesktopCoordinates.Height();
 
             return displayWidth switch
                    {
@@ -294,9 +294,9 @@ namespace CrucibleTracker
             base.OnExit(e);
         }
 
-        public void SetIsActive(bool b)
+        public void SetIsActive(bool isActive)
         {
-            Current.Dispatcher.InvokeAsync(delegate { _notifyIcon.IconSource = b ? ActiveIcon : InactiveIcon; });
+            Current.Dispatcher.InvokeAsync(delegate { _notifyIcon.IconSource = isActive ? ActiveIcon : InactiveIcon; });
         }
 
         /// <summary>

@@ -28,7 +28,7 @@ namespace CrucibleTracker
         private volatile MatchData _matchData;
         private int _skippedResultFrames;
         private volatile Timer _timer;
-        private int? lastChecksum;
+        private int? _lastChecksum;
         private readonly ImageRecognitionFactory _imageRecognitionFactory;
 
         public BackgroundWorker(IDesktopCapturer desktopCapturer, ImageRecognitionFactory imageRecognitionFactory, ResultStorage resultStorage, TimeSpan cycleTime)
@@ -53,12 +53,12 @@ namespace CrucibleTracker
             _crucibleLogFileTracker?.Dispose();
         }
 
-        private void CrucibleLogFileTrackerOnGameStateChanged(GameState newgamestate, DateTime logtime)
+        private void CrucibleLogFileTrackerOnGameStateChanged(GameState newGameState, DateTime logTime)
         {
-            Log.Logger.Debug($"Gamestate from log {newgamestate} - {logtime:O}");
+            Log.Logger.Debug($"Gamestate from log {newGameState} - {logTime:O}");
             // Any state other than Finished cancels a pending capture, so a new match never gets
             // the previous match's result frame.
-            if (newgamestate != GameState.Finished)
+            if (newGameState != GameState.Finished)
                 Stop();
         }
 
@@ -164,7 +164,7 @@ namespace CrucibleTracker
                 int checksum = Checksum(frame.ToRgbArray());
                 // A frame identical to the last stored result is rejected, and the match data is
                 // dropped.
-                if (lastChecksum.HasValue && checksum == lastChecksum.Value)
+                if (_lastChecksum.HasValue && checksum == _lastChecksum.Value)
                 {
                     Log.Logger.Error($"Same checksum for different frames {checksum}");
                     Log.Logger.Warning("Lost match data: " + System.Text.Json.JsonSerializer.Serialize(_matchData));
@@ -176,7 +176,7 @@ namespace CrucibleTracker
                     return false;
                 }
                 Log.Logger.Debug($"image checksum: {checksum}");
-                lastChecksum = checksum;
+                _lastChecksum = checksum;
                 // Blocks this timer thread until the upload finishes.
                 result.ResultScreenshotUrl = urlTask?.Result;
                 MergeResult(result);
@@ -219,7 +219,7 @@ namespace CrucibleTracker
 
             if (_matchData.PlayersTeam1?.Count == result.TeamBlue.Players.Count)
             {
-                var x = _matchData.PlayersTeam1.Select(p =>
+                var playerDistances = _matchData.PlayersTeam1.Select(p =>
                     new
                     {
                         PlayersBlue = result.TeamBlue.Players.Select(x => new { Player = x, Distance = LevenshteinDistance.Calc(p.Name, x.Name) }).OrderBy(x => x.Distance).ToList(),
@@ -229,14 +229,14 @@ namespace CrucibleTracker
                 // Each log player's best name distance is summed per side, to decide whether log
                 // team 1 is blue or red. For example, blue 3 and red 10 puts team 1 on blue. Ties
                 // go to red.
-                var distanceBlue = x.Sum(x => x.PlayersBlue.Select(y => y.Distance).Min());
-                var distanceRed = x.Sum(x => x.PlayersRed.Select(y => y.Distance).Min());
+                var distanceBlue = playerDistances.Sum(x => x.PlayersBlue.Select(y => y.Distance).Min());
+                var distanceRed = playerDistances.Sum(x => x.PlayersRed.Select(y => y.Distance).Min());
 
                 if (distanceBlue < distanceRed)
                 {
                     for (int i = 0; i < _matchData.PlayersTeam1.Count; i++)
                     {
-                        var player = x[i].PlayersBlue.First().Player;
+                        var player = playerDistances[i].PlayersBlue.First().Player;
                         var realPlayer = _matchData.PlayersTeam1[i];
                         // Log names overwrite the OCR names, and an Unknown log hero keeps the
                         // hero parsed from the screen.
@@ -255,7 +255,7 @@ namespace CrucibleTracker
                 {
                     for (int i = 0; i < _matchData.PlayersTeam1.Count; i++)
                     {
-                        var player = x[i].PlayersRed.First().Player;
+                        var player = playerDistances[i].PlayersRed.First().Player;
                         var realPlayer = _matchData.PlayersTeam1[i];
                         player.Name = realPlayer.Name;
                         player.Hero = realPlayer.Hero == Hero.Unknown ? player.Hero : realPlayer.Hero;

@@ -2,7 +2,7 @@ using System;
 
 namespace CrucibleTracker
 {
-    public delegate void ActiveWindowChanged(string activeCharacter);
+    public delegate void ActiveWindowChanged(string windowTitle);
 
     /// <summary>
     /// Reports the title of the foreground window when it changes.

@@ -13,7 +13,7 @@ namespace FirebaseFirestoreSharp
     public class PathEntry
     {
         private readonly string _name;
-        private readonly Func<Task<string>> _nameResolve;
+        private readonly Func<Task<string>> _nameResolver;
 
         public PathEntry(string name)
         {
@@ -22,7 +22,7 @@ namespace FirebaseFirestoreSharp
 
         public PathEntry(Func<Task<string>> nameResolver)
         {
-            _nameResolve = nameResolver;
+            _nameResolver = nameResolver;
         }
 
         public async Task<string> GetPathAsync()
@@ -32,7 +32,7 @@ namespace FirebaseFirestoreSharp
             {
                 return _name;
             }
-            return await _nameResolve();
+            return await _nameResolver();
         }
     }
 
@@ -56,7 +56,7 @@ namespace FirebaseFirestoreSharp
             return this;
         }
 
-        public async Task<HttpResponseMessage> CreateDocumentAsync(object ojb)
+        public async Task<HttpResponseMessage> CreateDocumentAsync(object document)
         {
             // Segments are joined in the order added, such as "users/42/orders".
             var path = string.Join("/", await Task.WhenAll(_paths.Select(entry => entry.GetPathAsync())));
@@ -67,7 +67,7 @@ namespace FirebaseFirestoreSharp
 
             // The policy is synchronous, so posting blocks a worker thread; only thrown exceptions
             // retry, and error status codes return without retry.
-            return await Task.Run(() => policy.Execute(() => _firestore.PostAsync(path, ojb).Result));
+            return await Task.Run(() => policy.Execute(() => _firestore.PostAsync(path, document).Result));
         }
 
         public IFirestoreCollection Collection(string name)

@@ -18,7 +18,7 @@ namespace FirebaseFirestoreSharp
     {
         IFirestoreDocument Document(string name);
         IFirestoreDocument Document(Func<Task<string>> name);
-        Task<System.Net.Http.HttpResponseMessage> CreateDocumentAsync(object ojb);
+        Task<System.Net.Http.HttpResponseMessage> CreateDocumentAsync(object document);
     }
 
     /// <summary>

@@ -26,8 +26,8 @@ namespace CrucibleTracker.Utilities
             {
                 Serilog.Log.Logger.Debug($"Uploading {imageFilePath} to blob {blobName}");
                 await using FileStream imageFileStream = new FileStream(imageFilePath, FileMode.Open);
-                var blobClientOptions = new BlobClient(ConnectionString, container, blobName);
-                await blobClientOptions.UploadAsync(imageFileStream, new BlobHttpHeaders { ContentType = "image/png" });
+                var blobClient = new BlobClient(ConnectionString, container, blobName);
+                await blobClient.UploadAsync(imageFileStream, new BlobHttpHeaders { ContentType = "image/png" });
             }
             catch (Exception e)
             {
@@ -69,8 +69,8 @@ namespace CrucibleTracker.Utilities
                 var blobName = $"logs-{userId}.zip";
                 // The zip is deleted once the upload closes it.
                 await using FileStream stream = new FileStream(zipPath, FileMode.Open, FileAccess.Read, FileShare.None, 4096, FileOptions.DeleteOnClose);
-                var blobClientOptions = new BlobClient(ConnectionString, "logs", blobName);
-                await blobClientOptions.UploadAsync(stream, new BlobHttpHeaders { ContentType = "application/zip" });
+                var blobClient = new BlobClient(ConnectionString, "logs", blobName);
+                await blobClient.UploadAsync(stream, new BlobHttpHeaders { ContentType = "application/zip" });
                 Serilog.Log.Information($"Successfully uploaded logs to blob {blobName}");
             }
             catch (Exception e)

@@ -166,7 +166,7 @@ namespace CrucibleTracker.Utilities {
             if(_gameState == GameState.Unknown) {
                 list.Reverse();
                 var hasFoundStart = false;
-                var v = list.TakeWhile(x => {
+                var currentMatchLines = list.TakeWhile(x => {
                     if(hasFoundStart)
                         return false;
 
@@ -176,14 +176,14 @@ namespace CrucibleTracker.Utilities {
                     return true;
                 }).Reverse().ToList();
 
-                Parse(v);
+                Parse(currentMatchLines);
             } else {
                 Parse(list);
             }
         }
 
-        private void Parse(IReadOnlyList<string> gameList) {
-            foreach(var line in gameList) {
+        private void Parse(IReadOnlyList<string> lines) {
+            foreach(var line in lines) {
                 if(line.Contains("Match phase changed to GamePlay")) {
                     _gameState = GameState.Started;
                     _startedTime = GetDateTime(line);
@@ -288,10 +288,10 @@ namespace CrucibleTracker.Utilities {
             var index = curLine.IndexOf("match.players.updates (");
             // The five characters after the marker hold "current/total" chunk counts; int.Parse
             // throws if they don't.
-            var cnt = curLine.Substring(index + len, 5).Split('/').Select(x => int.Parse(x.Trim())).ToArray();
+            var chunkCounts = curLine.Substring(index + len, 5).Split('/').Select(x => int.Parse(x.Trim())).ToArray();
 
-            var actual = cnt[0];
-            var expected = cnt[1];
+            var actual = chunkCounts[0];
+            var expected = chunkCounts[1];
 
             // Chunk 1 starts a fresh buffer, dropping any incomplete earlier sequence.
             if(actual == 1)

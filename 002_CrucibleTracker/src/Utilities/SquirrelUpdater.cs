@@ -170,29 +170,29 @@ namespace CrucibleTracker.Utilities {
 
         static async Task<(int, string)> InvokeProcessAsync(ProcessStartInfo psi, CancellationToken ct)
         {
-            using var pi = Process.Start(psi);
+            using var process = Process.Start(psi);
             // Both streams are read while the process runs, so a full pipe cannot block it.
-            var outputTask = pi.StandardOutput.ReadToEndAsync();
-            var errorTask = pi.StandardError.ReadToEndAsync();
+            var outputTask = process.StandardOutput.ReadToEndAsync();
+            var errorTask = process.StandardError.ReadToEndAsync();
             // Polls every two seconds so cancellation is seen; on cancel the process is killed and
             // OperationCanceledException is thrown.
             await Task.Run(() => {
                 while (!ct.IsCancellationRequested)
                 {
                     // ReSharper disable once MethodSupportsCancellation
-                    if (pi.WaitForExit(2000)) return;
+                    if (process.WaitForExit(2000)) return;
                 }
 
                 if (ct.IsCancellationRequested)
                 {
-                    pi.Kill();
+                    process.Kill();
                     ct.ThrowIfCancellationRequested();
                 }
             });
 
             var output = await outputTask;
             // Stderr is appended only when stdout is blank or the exit code is non-zero.
-            if (string.IsNullOrWhiteSpace(output) || pi.ExitCode != 0)
+            if (string.IsNullOrWhiteSpace(output) || process.ExitCode != 0)
             {
                 var err = await errorTask;
                 output = output + "\n" + err;
@@ -203,7 +203,7 @@ namespace CrucibleTracker.Utilities {
                 }
             }
 
-            return (pi.ExitCode, output.Trim());
+            return (process.ExitCode, output.Trim());
         }
     }
 }
