@@ -255,34 +255,6 @@ namespace CrucibleTracker.Utilities {
         }
 
 
-        private Hero CharacterClassToHero(string characterClass) {
-            switch(characterClass) {
-                case "Robotanist":
-                    return Hero.Bugg;
-                case "Marine":
-                    return Hero.Mendoza;
-                case "Pyro":
-                    return Hero.Summer;
-                case "Inventor":
-                    return Hero.Tosca;
-                case "Commando":
-                    return Hero.Sazan;
-                case "Duelist":
-                    return Hero.Shakirri;
-                case "Saboteur":
-                    return Hero.Ajonah;
-                case "Hero":
-                    return Hero.Rahi;
-                case "Fighter":
-                    return Hero.Drakahl;
-                case "Minigunner":
-                    return Hero.Earl;
-                default:
-                    Serilog.Log.Logger.Warning("Unknown hero found in log: " + characterClass);
-                    return Hero.Unknown;
-            }
-        }
-
         private void AddMatchPlayerLine(string curLine) {
             var len = "match.players.updates (".Length;
             var index = curLine.IndexOf("match.players.updates (");
