@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Diagnostics;
 using System.Linq;
-using System.Runtime;
 using SharpGen.Runtime;
 using Vortice.Direct3D11;
 using Vortice.DXGI;
@@ -52,8 +51,8 @@ namespace DesktopCapture
                 CpuAccessFlags = CpuAccessFlags.Read,
                 BindFlags = BindFlags.None,
                 Format = Format.B8G8R8A8_UNorm,
-                Width = _outputDescription.DesktopCoordinates.Right - _outputDescription.DesktopCoordinates.Left,
-                Height = _outputDescription.DesktopCoordinates.Bottom - _outputDescription.DesktopCoordinates.Top,
+                Width = _width,
+                Height = _height,
                 OptionFlags = ResourceOptionFlags.None,
                 MipLevels = 1,
                 ArraySize = 1,

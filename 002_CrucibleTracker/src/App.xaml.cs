@@ -16,7 +16,6 @@ using Firebase.Auth.UI;
 using H.NotifyIcon;
 using Serilog;
 using Serilog.Events;
-using WpfFix = CrucibleTracker.Utilities.WpfFix;
 
 namespace CrucibleTracker
 {

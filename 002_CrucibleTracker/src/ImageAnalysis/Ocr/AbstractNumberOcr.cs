@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using CrucibleTracker.ImageAnalysis.OcrImagePreprocessing;
-using static CrucibleTracker.ImageAnalysis.ResultScreenParser.FhdResultScreenParser;
 
 namespace CrucibleTracker.ImageAnalysis.Ocr
 {
@@ -61,7 +60,7 @@ namespace CrucibleTracker.ImageAnalysis.Ocr
                             {
                                 if (SaveDebugImagesNumbers != null)
                                 {
-                                    preprocessedSubImage.Save($"debug_number_{-1}_{DateTime.UtcNow.Ticks}.bmp");
+                                    preprocessedSubImage.Save($"debug_number_-1_{DateTime.UtcNow.Ticks}.bmp");
                                 }
                                 // An unreadable character makes the whole value -1 rather than a
                                 // partial number.
@@ -73,7 +72,7 @@ namespace CrucibleTracker.ImageAnalysis.Ocr
                     {
                         // The image is saved on every exception, even when debug saving is not
                         // enabled, and then rethrown.
-                        preprocessedSubImage.Save($"debug_number_{-1}_{DateTime.UtcNow.Ticks}.bmp");
+                        preprocessedSubImage.Save($"debug_number_-1_{DateTime.UtcNow.Ticks}.bmp");
                         throw;
                     }
 

@@ -104,8 +104,7 @@ namespace CrucibleTracker.ImageAnalysis.Ocr
                     // Shifts previous digits one decimal place before this position adds its
                     // digit; e.g. 4 then 2 gives 42.
                     number *= 10;
-                    bool read = this.ReadPosition(curPosition, rgbImage, y, ref number);
-                    if (!read)
+                    if (!this.ReadPosition(curPosition, rgbImage, y, ref number))
                     {
                         enhancedImage.Save($"fail_{DateTime.UtcNow.Ticks}.bmp");
                         return -1;

@@ -28,7 +28,7 @@ namespace CrucibleTracker.ImageAnalysis.ResultScreenParser
         /// Reference color sampled at a fixed point to tell the German layout from the default one,
         /// because the German tables sit a few pixels higher.
         /// </summary>
-        public static readonly System.Drawing.Color BlueColor = System.Drawing.Color.FromArgb(25,179,255);
+        public static readonly Color BlueColor = Color.FromArgb(25,179,255);
 
         internal static readonly Color OwnPlayerBorderColor = Color.FromArgb(246, 171, 30);
         private readonly ColorDiffer _colorDiffer = new ColorDiffer();
@@ -210,9 +210,7 @@ namespace CrucibleTracker.ImageAnalysis.ResultScreenParser
         protected static Result CreateResult(GameMode gameMode)
         {
             var playerPerTeamCount = gameMode == GameMode.HarvesterCommand ? 8 : 4;
-#pragma warning disable S3358 // Ternary operators should not be nested
             var playersTeamBlue = new Player[playerPerTeamCount];
-#pragma warning restore S3358 // Ternary operators should not be nested
             var playersTeamRed = new Player[playerPerTeamCount];
             for (var i = 0; i < playerPerTeamCount; i++)
             {
