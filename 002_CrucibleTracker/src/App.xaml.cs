@@ -311,14 +311,9 @@ namespace CrucibleTracker
             }
 
             _contentLoaded = true;
-            this.DispatcherUnhandledException += new System.Windows.Threading.DispatcherUnhandledExceptionEventHandler(Application_DispatcherUnhandledException);
+            this.DispatcherUnhandledException += Application_DispatcherUnhandledException;
             System.Uri resourceLocater = new System.Uri("/CrucibleTracker;V1.4.2;component/app.xaml", System.UriKind.Relative);
-
-#line 1 "..\..\App.xaml"
             System.Windows.Application.LoadComponent(this, resourceLocater);
-
-#line default
-#line hidden
         }
 
         /// <summary>
@@ -329,7 +324,7 @@ namespace CrucibleTracker
         [System.STAThreadAttribute()]
         public static void Main()
         {
-            var app = new CrucibleTracker.App();
+            var app = new App();
             app.InitializeComponent();
             app.Run();
         }
