@@ -21,8 +21,8 @@ namespace DesktopCapture
         private OutputDescription _outputDescription;
         private Texture2DDescription _textureDesc;
         private int _width;
-        private ID3D11Texture2D desktopImageTexture;
-        private ID3D11DeviceContext deviceContext;
+        private ID3D11Texture2D _desktopImageTexture;
+        private ID3D11DeviceContext _deviceContext;
         private const uint DXGI_ERROR_WAIT_TIMEOUT = 0x887A0027;
         public long CaptureDesktop()
         {
@@ -36,7 +36,7 @@ namespace DesktopCapture
                 DeviceCreationFlags.None,
                 null,
                 out _device,
-                out deviceContext);
+                out _deviceContext);
 
             using IDXGIOutput output = adapter.Outputs.First();
             using var output1 = output.QueryInterface<IDXGIOutput1>();
@@ -90,9 +90,9 @@ namespace DesktopCapture
             // Released after timing, so a later call, or another capture in this process, can
             // duplicate the output again with a new device and texture.
             _desktopDuplication.Dispose();
-            desktopImageTexture.Dispose();
-            desktopImageTexture = null;
-            deviceContext.Dispose();
+            _desktopImageTexture.Dispose();
+            _desktopImageTexture = null;
+            _deviceContext.Dispose();
             _device.Dispose();
             return sw.ElapsedMilliseconds;
         }
@@ -106,7 +106,7 @@ namespace DesktopCapture
         {
             // Map only works on the staging texture with CPU read access, which RetrieveFrame has
             // just filled.
-            MappedSubresource map = _device.ImmediateContext.Map(desktopImageTexture, 0, MapMode.Read);
+            MappedSubresource map = _device.ImmediateContext.Map(_desktopImageTexture, 0, MapMode.Read);
             using var bitmap = new Bitmap(_width, _height, PixelFormat.Format32bppRgb);
             var boundsRect = new Rectangle(0, 0, _width, _height);
 
@@ -129,16 +129,16 @@ namespace DesktopCapture
             }
 
             bitmap.UnlockBits(mapDest);
-            _device.ImmediateContext.Unmap(desktopImageTexture, 0);
+            _device.ImmediateContext.Unmap(_desktopImageTexture, 0);
         }
         private bool RetrieveFrame()
         {
             // create texture to hold frame
-            if (desktopImageTexture == null)
+            if (_desktopImageTexture == null)
             {
                 // The staging texture is created once and reused; every frame is copied into it,
                 // so its size must match the duplicated output.
-                desktopImageTexture = _device.CreateTexture2D(_textureDesc);
+                _desktopImageTexture = _device.CreateTexture2D(_textureDesc);
             }
 
             IDXGIResource screenResource;
@@ -161,7 +161,7 @@ namespace DesktopCapture
             // get texture and copy it using the current image context
             using (screenResource)
                 using (var screenTexture = screenResource.QueryInterface<ID3D11Texture2D>())
-                    _device.ImmediateContext.CopyResource(desktopImageTexture, screenTexture);
+                    _device.ImmediateContext.CopyResource(_desktopImageTexture, screenTexture);
             return true;
         }
     }
