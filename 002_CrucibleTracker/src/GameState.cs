@@ -1,7 +1,7 @@
 namespace CrucibleTracker
 {
     /// <summary>
-    /// Progress of a match as tracked from screens.
+    /// Progress of a match as read from the game's log files.
     /// </summary>
     public enum GameState
     {
